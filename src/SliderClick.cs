@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour; attaching it has no effect.
+/// </summary>
+public class SliderClick : MonoBehaviour
+{
+}
